@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker type with no behaviour of its own.
+/// </summary>
+public class ButtonObstacle : MonoBehaviour
+{
+    
+
+}
