@@ -142,7 +142,7 @@ public class SettingsMenuChanges : MonoBehaviour
             resolutiondropdown.AddOptions(options);
             resolutiondropdown.value = PlayerPrefs.GetInt("resolutionvalue");
             resolutiondropdown.RefreshShownValue();
-            PlayerPrefs.SetInt("resolutionsvalue", resolutiondropdown.value);
+            PlayerPrefs.SetInt("resolutionvalue", resolutiondropdown.value);
 
 
 
@@ -206,7 +206,7 @@ public class SettingsMenuChanges : MonoBehaviour
         // The default resolution is the last entry Screen.resolutions reports.
         resolutiondropdown.value = resolutiondropdown.options.Count - 1;
         resolutiondropdown.RefreshShownValue();
-        PlayerPrefs.SetInt("resolutionsvalue", resolutiondropdown.value);
+        PlayerPrefs.SetInt("resolutionvalue", resolutiondropdown.value);
 
 
         PlayerPrefs.SetString("forwardkey", "W");
