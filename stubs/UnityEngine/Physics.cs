@@ -82,7 +82,9 @@ namespace UnityEngine
                 }
                 body.velocity = v;
             }
-            foreach (var pair in now) Message(pair, contacts.Contains(pair) ? "OnCollisionStay" : "OnCollisionEnter");
+            // OnCollisionStay comes on every step of a contact, its first too, after OnCollisionEnter.
+            foreach (var pair in now.Where(p => !contacts.Contains(p))) Message(pair, "OnCollisionEnter");
+            foreach (var pair in now) Message(pair, "OnCollisionStay");
             foreach (var pair in contacts.Where(c => !now.Contains(c) && c.Item1 != null && c.Item2 != null)) Message(pair, "OnCollisionExit");
             contacts = now;
         }
