@@ -40,7 +40,8 @@ namespace UnityEngine
             Time.timeScale = 1f;
             Cursor.visible = true;
             Input.Clear();
-            Screen.SetResolution(Screen.resolutions[^1].width, Screen.resolutions[^1].height, true);
+            // A new window opens at the first listed resolution, the one that a resolution dropdown starts at.
+            Screen.SetResolution(Screen.resolutions[0].width, Screen.resolutions[0].height, false);
             QualitySettings.SetQualityLevel(0);
             Random.state = new System.Random(1);
             PlayerPrefs.Load(prefsPath);
