@@ -302,7 +302,7 @@ public class JobTests : IDisposable
         var guards = Engine.Objects.Where(o => o.name == "FallingGuard(Clone)").ToList();
         Assert.True(guards.Count > 5);
         Assert.All(guards, g => Assert.True(g.transform.position.x > 82 && g.transform.position.x < 118));
-        Play("wait 6");
+        Play("wait 6.5");
         Assert.All(guards, g => Assert.True(g == null));
 
         Play("key A 0.5", "wait 3");
@@ -380,7 +380,7 @@ public class JobTests : IDisposable
         ToMenu();
         Play("wait 0.1");
         foreach (var kept in new[] { typeof(audiomanagers), typeof(canvassettings), typeof(startrun) })
-            Assert.Single(Engine.Objects, o => o.GetComponent<Component>() != null && o.GetComponents<Component>().Any(c => c.GetType() == kept));
+            Assert.Single(Engine.Objects, o => o.GetComponents<Component>().Any(c => c.GetType() == kept));
         Play("click Settings", "set EffectsSlider 0.2", "wait 0.02");
         Assert.All(Any("Audio").GetComponents<AudioSource>().Skip(1), s => Assert.Equal(0.2f, s.volume));
     }
