@@ -104,8 +104,10 @@ namespace UnityEngine
 
         static GameObject Root(GameObject o) => o.transform.parent is null ? o : Root(o.transform.parent.gameObject);
 
-        static List<MonoBehaviour> Live() =>
-            objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
+        /// <summary>The components of type T on active objects, in the order the objects came.</summary>
+        internal static IEnumerable<T> Active<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>();
+
+        static List<MonoBehaviour> Live() => Active<MonoBehaviour>().Where(b => b.enabled).ToList();
 
         static void Each(string message)
         {

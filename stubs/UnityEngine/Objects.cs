@@ -26,7 +26,7 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).kept = true;
 
         public static T FindObjectOfType<T>() where T : Object =>
-            Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().FirstOrDefault();
+            Engine.Active<T>().FirstOrDefault();
 
         /// <summary>Clones the object with its components and their public field values.</summary>
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)

@@ -39,8 +39,7 @@ namespace UnityEngine
         const float Friction = 0.6f, Skin = 1e-4f;
         static HashSet<(BoxCollider, BoxCollider)> contacts = new HashSet<(BoxCollider, BoxCollider)>();
 
-        static List<BoxCollider> Boxes() =>
-            Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<BoxCollider>().ToList();
+        static List<BoxCollider> Boxes() => Engine.Active<BoxCollider>().ToList();
 
         /// <summary>
         /// Moves each body that is not kinematic, pushes it out of the boxes it overlaps, and sends
