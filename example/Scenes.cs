@@ -37,7 +37,7 @@ public static class Scenes
         audio.AddComponent<audiomanagers>();
         audio.AddComponent<audiomanager>().sounds = new[] { Sound("Music", true) };
         audio.AddComponent<audiomanagerEffects>().sounds = new[] { "LevelComplete", "LevelLost", "LevelLostLava", "ObstacleUnlocked/Locked", "Timer", "TimerEnd" }
-            .Select(name => Sound(name, false)).ToArray();
+            .Select(name => Sound(name, false, name == "Timer" ? .2f : 1f)).ToArray();
 
         var run = Add<startrun>("startrun");
         run.Startrun = Make("Startrun", run.transform);
@@ -242,5 +242,6 @@ public static class Scenes
         return animator;
     }
 
-    static Sound Sound(string name, bool loop) => new Sound { name = name, clip = new AudioClip(name, 1f), volume = 1f, pitch = 1f, loop = loop };
+    // A placeholder clip: silent, lasting 1 s, or a short tick for the timer that ticks once a second.
+    static Sound Sound(string name, bool loop, float length = 1f) => new Sound { name = name, clip = new AudioClip(name, length), volume = 1f, pitch = 1f, loop = loop };
 }

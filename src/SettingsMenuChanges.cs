@@ -245,6 +245,7 @@ public class SettingsMenuChanges : MonoBehaviour
     public void CancelAssignment()
     {
         message.enabled = false;
+        waitingforkey = false;
         StopAllCoroutines();
     }
 

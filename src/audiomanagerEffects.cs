@@ -39,7 +39,8 @@ public class audiomanagerEffects : MonoBehaviour
         s.source.Play();
         soundisplaying = true;
         // Invoke schedules ClipEnded by its method name, so renaming that method silently stops
-        // the reset.
+        // the reset. An earlier clip's reset is cancelled, so it cannot end this one early.
+        CancelInvoke("ClipEnded");
         Invoke("ClipEnded", s.source.clip.length);
     }
 

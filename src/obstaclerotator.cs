@@ -30,7 +30,7 @@ public class obstaclerotator : MonoBehaviour
 
         if (axis == "x")
         {
-            transform.eulerAngles += new Vector3(-MoveSpeed * Time.deltaTime, 0, 0);
+            transform.Rotate(-MoveSpeed * Time.deltaTime, 0, 0);
         }
         if (axis == "z")
         {

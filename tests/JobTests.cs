@@ -327,6 +327,8 @@ public class JobTests : IDisposable
         Assert.Equal("3", Any("Timer").GetComponent<Text>().text);
         Play("wait 1");
         Assert.Equal("2", Any("Timer").GetComponent<Text>().text);
+        // The first tick's reset must not clear the flag while the second tick plays.
+        Assert.True(Playing("Timer") && Any("Audio").GetComponent<audiomanagerEffects>().soundisplaying);
         var path = Enumerable.Range(0, 250).Select(i => { Play("wait 0.02"); return guard.position.z; }).ToList();
         Assert.True(Any("ButtonObstacle").activeSelf);
         Assert.False(Any("Timer").GetComponent<Text>().enabled);

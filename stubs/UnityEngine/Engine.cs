@@ -15,7 +15,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Object> destroyQueue = new List<Object>();
         internal static readonly List<Routine> routines = new List<Routine>();
-        static readonly List<(Component owner, double due, Action act)> timers = new List<(Component, double, Action)>();
+        static readonly List<(Component owner, double due, Action act, string name)> timers = new List<(Component, double, Action, string)>();
         static readonly Dictionary<int, (string name, Action build)> scenes = new Dictionary<int, (string, Action)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static bool building;
@@ -79,8 +79,7 @@ namespace UnityEngine
             RunRoutines(false);
             foreach (var t in timers.Where(t => time >= t.due).OrderBy(t => t.due).ToList())
             {
-                timers.Remove(t);
-                if (t.owner != null) t.act();
+                if (timers.Remove(t) && t.owner != null) t.act();
             }
             Event.current = Input.FrameEvent();
             Each("OnGUI");
@@ -141,7 +140,8 @@ namespace UnityEngine
                 if (b.enabled && !b.destroyed && target.activeInHierarchy) Send(b, method, args);
         }
 
-        internal static void Schedule(Component owner, float delay, Action act) => timers.Add((owner, time + delay, act));
+        internal static void Schedule(Component owner, float delay, Action act, string name = null) => timers.Add((owner, time + delay, act, name));
+        internal static void Cancel(Component owner, string name) => timers.RemoveAll(t => t.owner == owner && t.name == name);
 
         internal class Routine
         {

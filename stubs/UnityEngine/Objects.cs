@@ -103,6 +103,9 @@ namespace UnityEngine
         public Vector3 eulerAngles;
         public Quaternion rotation;
 
+        /// <summary>Turns about the object's own axes; the stand-in adds the angles to its plain Euler angles.</summary>
+        public void Rotate(float xAngle, float yAngle, float zAngle) => eulerAngles += new Vector3(xAngle, yAngle, zAngle);
+
         public Transform parent
         {
             get => parentTransform;
@@ -124,7 +127,8 @@ namespace UnityEngine
         {
             foreach (var r in Engine.routines.Where(r => r.owner == this)) r.dead = true;
         }
-        public void Invoke(string methodName, float time) => Engine.Schedule(this, time, () => Engine.Send(this, methodName));
+        public void Invoke(string methodName, float time) => Engine.Schedule(this, time, () => Engine.Send(this, methodName), methodName);
+        public void CancelInvoke(string methodName) => Engine.Cancel(this, methodName);
     }
 
     public class YieldInstruction { }
