@@ -66,7 +66,7 @@ public class ButtonTrigger : MonoBehaviour
 
         Debug.Log("button hit");
         buttonobstaclesunlocked = true;
-        timer.GetComponent<Text>().enabled = true;
+        timer.enabled = true;
         timeremaining = time;
         timer.text = timeremaining.ToString();
 
@@ -95,9 +95,9 @@ public class ButtonTrigger : MonoBehaviour
         {
 
             yield return new WaitForSeconds(flashtime);
-            timer.GetComponent<Text>().enabled = true;
+            timer.enabled = true;
             yield return new WaitForSeconds(flashtime);
-            timer.GetComponent<Text>().enabled = false;
+            timer.enabled = false;
             
         }
 
