@@ -126,7 +126,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void LevelCompleteLava()
     {
-        int lvlreached = PlayerPrefs.GetInt("levelreachedlava"); ;
+        int lvlreached = PlayerPrefs.GetInt("levelreachedlava");
         
         int lastlvlofpack = lvlreached + 21;
         

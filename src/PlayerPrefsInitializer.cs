@@ -7,7 +7,6 @@ public class PlayerPrefsInitializer : MonoBehaviour
 
         // Access PlayerPrefs to ensure initialization
         int initialized = PlayerPrefs.GetInt("PlayerPrefsInitialized");
-        string currentpackname = PlayerPrefs.GetString("currentpack");
 
         // Set default values if PlayerPrefs not initialized
         if (initialized != 1)

@@ -15,7 +15,7 @@ public class SettingsMenuChanges : MonoBehaviour
 
     public GameObject ConfirmationUI;
 
-    public TMPro.TMP_Text message;
+    public TMP_Text message;
     private TMP_Text buttonText;
 
     private KeyCode newKey;
